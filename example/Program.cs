@@ -1,0 +1,21 @@
+// The start: plays Unity's part for the game's scripts. It runs them as an Android player,
+// creates the project's classes as a first scene would, runs frames and prints what comes back.
+using System;
+using UnityEngine;
+
+static class Program
+{
+    static void Run(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+            Host.Frame(1f / 30);
+    }
+
+    static void Main()
+    {
+        Console.WriteLine("GameSetting: version " + GameSetting.Version + ", game " + GameSetting.GameID
+            + ", server " + GameSetting.URLServer + ", online " + GameSetting.IsOnline);
+        Console.WriteLine("Language: " + GameSetting.LanguageTypeToString());
+        Run(1);
+    }
+}
