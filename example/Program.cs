@@ -15,7 +15,8 @@ static class Program
     {
         Console.WriteLine("GameSetting: version " + GameSetting.Version + ", game " + GameSetting.GameID
             + ", server " + GameSetting.URLServer + ", online " + GameSetting.IsOnline);
-        Console.WriteLine("Language: " + GameSetting.LanguageTypeToString());
+        Console.WriteLine("Login: " + GameSetting.LoginType + " through " + GameSetting.PlatformSdk
+            + ", language " + GameSetting.Language + " -> " + GameSetting.LanguageTypeToString());
         Run(1);
     }
 }

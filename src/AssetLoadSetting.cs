@@ -54,8 +54,7 @@ public class AssetLoadSetting : ScriptableObject
     {
         get
         {
-            // Always false, whatever type is set; callers cannot use this to detect project mode.
-            return false;
+            return Instance.type == Type.project;
         }
     }
     public static bool isFromClient

@@ -61,10 +61,9 @@ public class PlatformSDKSetting : ScriptableObject {
         PlatformSdkNameList.Clear();
         for (int i = 0; i < PlatformSdkList.Count; ++i)
         {
-            // Stops at the first entry that is not a platform SDK, so platform entries must come
-            // first in the list.
+            // Entries that are not platform SDKs are skipped.
             if (PlatformSdkList[i].IsPlatformSdk == false)
-                break;
+                continue;
 
             PlatformSdkNameList.Add(PlatformSdkList[i].SdkName);
         }
@@ -82,6 +81,7 @@ public class PlatformSDKSetting : ScriptableObject {
     {
         if (Instance != null)
         {
+            Instance.PlatformSdkList.Remove(Instance.GetSdk(strSDKName));
         }
         else
         {
@@ -93,6 +93,7 @@ public class PlatformSDKSetting : ScriptableObject {
     {
         if (Instance != null)
         {
+            MoveSDK(Instance.GetSdk(strSDKName), true);
         }
         else
         {
@@ -105,11 +106,30 @@ public class PlatformSDKSetting : ScriptableObject {
     {
         if (Instance != null)
         {
+            MoveSDK(Instance.GetSdk(strSDKName), false);
         }
         else
         {
             Debug.LogWarning("Cant Load PlatformSDK Setting");
         }
+    }
+
+    /// <summary>
+    /// 將 SDK 的檔案在 Storage 與 Plugins 之間移動
+    /// </summary>
+    private static void MoveSDK(PlatformSDKData oData, bool bToPlugin)
+    {
+        if (oData == null)
+            return;
+
+        for (int i = 0; i < oData.SdkDataList.Count; ++i)
+        {
+            string strFrom = bToPlugin ? oData.GetDataSoragePath(i) : oData.GetDataBuildPath(i);
+            string strTo = bToPlugin ? oData.GetDataBuildPath(i) : oData.GetDataSoragePath(i);
+            System.IO.Directory.CreateDirectory(bToPlugin ? oData.GetDataBuildDirectory(i) : oData.GetDataSorageDirectory(i));
+            System.IO.File.Move(strFrom, strTo);
+        }
+        oData.IsAddin = bToPlugin;
     }
 
 }
