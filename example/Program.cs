@@ -18,5 +18,14 @@ static class Program
         Console.WriteLine("Login: " + GameSetting.LoginType + " through " + GameSetting.PlatformSdk
             + ", language " + GameSetting.Language + " -> " + GameSetting.LanguageTypeToString());
         Run(1);
+
+        ADPluginManager.OnADStarted = () => Console.WriteLine("Ad started");
+        ADPluginManager.OnADWatchFinished = watched => Console.WriteLine("Ad watched to the end: " + watched);
+        ADPluginManager.Initialize("player-1");
+        foreach (string provider in GameSetting.ADProvider)
+        {
+            Console.WriteLine("Ad " + provider + ": can show " + ADPluginManager.CanShow(provider));
+            ADPluginManager.Show(provider);
+        }
     }
 }

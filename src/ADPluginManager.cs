@@ -41,7 +41,7 @@ public class ADPluginManager : MonoBehaviour
             isInitialized = true;
         }
 
-        if (!isInitialized)
+        if (!Advertisement.isInitialized)
         {
             Advertisement.Initialize(
                 ADSetting<UnityAdsSetting>.Instance.AppId,
