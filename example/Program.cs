@@ -27,5 +27,18 @@ static class Program
             Console.WriteLine("Ad " + provider + ": can show " + ADPluginManager.CanShow(provider));
             ADPluginManager.Show(provider);
         }
+
+        Console.WriteLine("UDID: " + ColdTool.UDID);
+        HanderJoystickPlugin.onJoystickEnable += on => Console.WriteLine("Joystick enabled: " + on);
+        HanderJoystickPlugin.onJoystickEvent += code => Console.WriteLine("Joystick key: " + code);
+        com.UnityComWirePlugin.UnityComWireWrapper.PressKey(23);
+        Run(1);
+
+        InAppPurchasePlugin.onCancelledTransaction += id => Console.WriteLine("Purchase cancelled: " + id);
+        InAppPurchasePlugin.onCompletedTransaction += (id, n, receipt) => Console.WriteLine("Purchase completed: " + id);
+        Run(1);
+        Console.WriteLine("Can make payments: " + InAppPurchasePlugin.canMakePayments());
+        InAppPurchasePlugin.purchaseProduct(IAPSettings.GetIapID()[0]);
+        Run(1);
     }
 }
