@@ -40,5 +40,16 @@ static class Program
         Console.WriteLine("Can make payments: " + InAppPurchasePlugin.canMakePayments());
         InAppPurchasePlugin.purchaseProduct(IAPSettings.GetIapID()[0]);
         Run(1);
+
+        LeaFlet.Content.Parse(LitJson.JsonMapper.ToObject(
+            "[{\"serverID\":1,\"bundleID\":11,\"chance\":50,\"duration\":3600,\"currency\":1,\"price\":30,\"occasion\":\"login\","
+            + "\"condition\":[[\"diamond\",\"below\",100]]},"
+            + "{\"serverID\":2,\"bundleID\":12,\"chance\":20,\"duration\":600,\"currency\":2,\"price\":90,\"occasion\":\"login\","
+            + "\"condition\":[[\"diamond\",\"above\",500]]}]"));
+        foreach (LeaFlet.Content offer in LeaFlet.Content.dic["login"])
+        {
+            bool met = offer.listCondition.TrueForAll(c => c.CheckUseKey(80));
+            Console.WriteLine("Offer " + offer.serverID + " for a player with 80 diamonds: " + (met ? "offered" : "not offered"));
+        }
     }
 }

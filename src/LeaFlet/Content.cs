@@ -32,6 +32,7 @@ namespace LeaFlet
 			// The array is cloned, so later changes to the caller's array do not alter this
 			// condition; a null array throws here.
 			mValues		= (int [])values.Clone();
+			CheckVaild ();
 		}
 
 		//==========================================
@@ -177,9 +178,9 @@ namespace LeaFlet
 			//------------------------ Condition : Above ------------------------
 			case "above":
                 
-                // Passes when the stored value is at least the input: stored 100 passes input 80
-                // and input 100, but fails input 120.
-                if ((srcValues[0] >= inputValues[0]))
+                // Passes when the input is at least the stored value: stored 100 passes input 120
+                // and input 100, but fails input 80.
+                if ((inputValues[0] >= srcValues[0]))
                 {
                         bResult		= true;
                 }
@@ -188,8 +189,8 @@ namespace LeaFlet
 			//------------------------ Condition : Below ------------------------
 			case "below":
                 
-                // Strict: stored 100 fails input 100 and passes input 101.
-                if (srcValues[0] < inputValues[0])
+                // Strict: stored 100 fails input 100 and passes input 99.
+                if (inputValues[0] < srcValues[0])
                 {
                     bResult = true;
 				}
@@ -312,6 +313,39 @@ namespace LeaFlet
         public static Dictionary<string, List<Content>> dic = new Dictionary<string, List<Content>>();
         public static void Parse(JsonData jd)
         {
+            dic.Clear();
+            for (int i = 0; i < jd.Count; i++)
+            {
+                JsonData data = jd[i];
+                Content content = new Content();
+                content.serverID = System.Convert.ToInt32(data["serverID"].ToString());
+                content.bundleID = System.Convert.ToInt32(data["bundleID"].ToString());
+                content.chance = System.Convert.ToInt32(data["chance"].ToString());
+                content.duration = System.Convert.ToInt32(data["duration"].ToString());
+                content.currency = System.Convert.ToInt32(data["currency"].ToString());
+                content.price = System.Convert.ToInt32(data["price"].ToString());
+                content.occasion = data["occasion"].ToString();
+
+                // condition : [ key, symbol, value, value ... ]
+                JsonData conditions = data["condition"];
+                for (int n = 0; n < conditions.Count; n++)
+                {
+                    int[] values = new int[conditions[n].Count - 2];
+                    for (int v = 0; v < values.Length; v++)
+                    {
+                        values[v] = System.Convert.ToInt32(conditions[n][v + 2].ToString());
+                    }
+                    Condition condition = new Condition();
+                    condition.Add(conditions[n][0].ToString(), conditions[n][1].ToString(), values);
+                    content.listCondition.Add(condition);
+                }
+
+                if (!dic.ContainsKey(content.occasion))
+                {
+                    dic[content.occasion] = new List<Content>();
+                }
+                dic[content.occasion].Add(content);
+            }
         }
     }
 }
