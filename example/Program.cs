@@ -51,5 +51,39 @@ static class Program
             bool met = offer.listCondition.TrueForAll(c => c.CheckUseKey(80));
             Console.WriteLine("Offer " + offer.serverID + " for a player with 80 diamonds: " + (met ? "offered" : "not offered"));
         }
+
+        GameObject panel = new GameObject("Panel");
+        UICheckbox checkbox = panel.AddComponent<UICheckbox>();
+        UIWidget[] widgets = { Widget(panel, "Icon", 1), Widget(panel, "Label", 2) };
+        panel.AddComponent<UIChangeWidgetDepth>();
+        UIWidgetGroup group = UIWidgetGroup.Get(panel);
+        checkbox.isChecked = true;
+        group.SetColor(new Color(1f, 0.5f, 0.5f));
+        foreach (UIWidget widget in widgets)
+            Console.WriteLine("Checked widget " + widget.name + ": depth " + widget.depth + ", colour " + widget.color);
+
+        GameObject spinner = new GameObject("Spinner");
+        spinner.AddComponent<SpinAndMouse>();
+        Material glow = new Material { name = "Glow" };
+        glow.SetColor("_TintColor", new Color(1f, 1f, 1f, 1f));
+        GameObject effect = new GameObject("Effect");
+        effect.SetActive(false);
+        effect.AddComponent<Renderer>().sharedMaterials = new[] { glow };
+        TweenMaterialAlpha tween = effect.AddComponent<TweenMaterialAlpha>();
+        tween.from = 1f;
+        tween.to = 0f;
+        tween.isStartPlay = true;
+        effect.SetActive(true);
+        Run(15);
+        Console.WriteLine("After half a second: spinner rotation " + spinner.transform.rotation
+            + ", glow alpha " + glow.GetColor("_TintColor").a.ToString("0.00"));
+    }
+
+    static UIWidget Widget(GameObject parent, string name, int depth)
+    {
+        UIWidget widget = new GameObject(name).AddComponent<UIWidget>();
+        widget.transform.parent = parent.transform;
+        widget.depth = depth;
+        return widget;
     }
 }
