@@ -77,6 +77,21 @@ static class Program
         Run(15);
         Console.WriteLine("After half a second: spinner rotation " + spinner.transform.rotation
             + ", glow alpha " + glow.GetColor("_TintColor").a.ToString("0.00"));
+
+        GameServer.Start(GameSetting.URLServer);
+        PlatformSDKProvider sdk = PlatformSDKProvider.CurrentSDK;
+        bool answered = false;
+        sdk.Login(token => Console.WriteLine("Logged in to " + sdk.GetType().Name + " with " + token));
+        sdk.PurchaseInit(
+            (name, n, receipt) => { answered = true; Console.WriteLine("Paid: " + name + " " + receipt); },
+            (name, why) => { answered = true; Console.WriteLine("Payment failed: " + name + ", " + why); },
+            name => { answered = true; Console.WriteLine("Payment cancelled: " + name); });
+        sdk.Purchase(new PlatformSDKProvider.PruductInfomation { MemberToken = "member-1", Id = 1, Name = IAPSettings.GetIapName("gem_100"), Price = 30 });
+        for (int i = 0; i < 300 && !answered; i++)
+        {
+            Run(1);
+            System.Threading.Thread.Sleep(10);
+        }
     }
 
     static UIWidget Widget(GameObject parent, string name, int depth)

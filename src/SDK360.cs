@@ -6,7 +6,7 @@ using LitJson;
 /// Bridge to the Android SDK plugin; a single component on the shared provider object, reached
 /// through Instance.
 /// </summary>
-public class SDK360 : MonoBehaviour {
+public class SDK360 : PlatformSDKProvider {
 	
 	public const string strSDKClassName = "com.Belvotro.sdk360.UnityPlugin360SDK";
 	
@@ -23,11 +23,6 @@ public class SDK360 : MonoBehaviour {
 	public const float fAlertTime1Duration = 1800;	// 30 min
 	public const float fAlertTime2Duration = 900;	// 15 min
 	
-	public delegate void FunctionString(string str);
-	public delegate void OnPaySuccess(string pay_name, int quantity, string receipt);
-	public delegate void OnPayFail(string pay_name, string msg_fail);
-	public delegate void OnPayCancel(string pay_name);
-	
 	private AndroidJavaObject m_oSdk360;
 	
 	public FunctionString m_callbackAccessToken;
@@ -43,10 +38,6 @@ public class SDK360 : MonoBehaviour {
 	
 	public float m_fAlertTime = -1;	
 	private bool m_bAlert = false;
-	
-	public OnPaySuccess onPaySuccess;
-	public OnPayFail onPayFail;
-	public OnPayCancel onPayCancel;
 	
 	float m_fWaitForServerSeconds = 0;
 	/// <summary>
@@ -86,6 +77,37 @@ public class SDK360 : MonoBehaviour {
 	{
 
 
+	}
+	
+	public override void Init(string strUnityReceiverName)
+	{
+		InitSDK(strUnityReceiverName);
+	}
+	
+	public override void Login(FunctionString funcReceiveLoginData)
+	{
+		base.Login(funcReceiveLoginData);
+		LoginSDK(funcReceiveLoginData);
+	}
+	
+	public override void Quit()
+	{
+		QuitSDK();
+	}
+	
+	public override void PurchaseInit(OnPaySuccess funcPaySuccess, OnPayFail funcPayFailed, OnPayCancel funcPayCancel)
+	{
+		InitPayCallback(funcPaySuccess, funcPayCancel, funcPayFailed);
+	}
+	
+	public override void Purchase(PruductInfomation pruduct)
+	{
+		SDK360Payment(pruduct.MemberToken, pruduct.Id.ToString(), pruduct.Name, pruduct.Price.ToString(), GameSetting.URLServer);
+	}
+	
+	public override void ResendPurchase(PruductInfomation pruduct)
+	{
+		ResetWaitServerPayment();
 	}
 	
 	void Start()
