@@ -32,10 +32,16 @@ public class PlatformSdkTests
 
     PlatformSDKProvider LoggedIn()
     {
+        return LoggedIn(out _);
+    }
+
+    PlatformSDKProvider LoggedIn(out string token)
+    {
         PlatformSDKProvider sdk = PlatformSDKProvider.CurrentSDK;
-        string token = null;
-        sdk.Login(t => token = t);
-        Frames.RunUntil(() => token != null);
+        string received = null;
+        sdk.Login(t => received = t);
+        Frames.RunUntil(() => received != null);
+        token = received;
         sdk.PurchaseInit((name, n, receipt) => events.Add("success " + name + " " + receipt), (name, why) => events.Add("fail " + name + " " + why), name => events.Add("cancel " + name));
         return sdk;
     }
@@ -43,13 +49,9 @@ public class PlatformSdkTests
     [Fact]
     public void CurrentSdkIsSDK360AndLoginHandsOnTheToken()
     {
-        PlatformSDKProvider sdk = PlatformSDKProvider.CurrentSDK;
+        PlatformSDKProvider sdk = LoggedIn(out string token);
         Assert.Same(SDK360.Instance, sdk);
         Assert.Same(PlatformSDKProvider.goContainObject, sdk.gameObject);
-
-        string token = null;
-        sdk.Login(t => token = t);
-        Frames.RunUntil(() => token != null);
         Assert.Equal(token, SDK360.Instance.m_strAccessToken);
         Assert.StartsWith("token-", token);
         Assert.True(SDK360.Instance.bEnableAntiAddition);
