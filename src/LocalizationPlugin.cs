@@ -7,6 +7,7 @@ public class LocalizationPlugin
 	/// </summary>
 	public static string GetSystemLanguage()
 	{
-		return CultureInfo.CurrentUICulture.Name;
+		CultureInfo culture = CultureInfo.CurrentUICulture;
+		return culture.Parent.Name == "zh-Hans" ? culture.Parent.Name + culture.Name.Substring(culture.Name.LastIndexOf('-')) : culture.Name;
 	}
 }

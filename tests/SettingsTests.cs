@@ -19,6 +19,7 @@ public class SettingsTests
 
     [Theory]
     [InlineData("zh-Hans-CN", "zh-Hans")]
+    [InlineData("zh-CN", "zh-Hans")]
     [InlineData("zh-TW", "zh-Hant")]
     [InlineData("ja-JP", "ja")]
     [InlineData("ko-KR", "ko")]
