@@ -34,11 +34,19 @@ static class Program
         com.UnityComWirePlugin.UnityComWireWrapper.PressKey(23);
         Run(1);
 
+        string[] iapIds = IAPSettings.GetIapID();
+        int[] prices = { 30, 150 };
+        for (int i = 0; i < iapIds.Length; i++)
+            com.UnityGoogleIapPlugin.Wrapper.listing[iapIds[i]] = new[] { prices[i] + " " + IAPSettings.Currency, IAPSettings.GetIapName(iapIds[i]), "A pack of " + IAPSettings.GetIapName(iapIds[i]) };
+        InAppPurchasePlugin.onProductsRequestDidReceiveResponse += products => Console.WriteLine("Products: "
+            + string.Join("; ", Array.ConvertAll(products, p => p.identifier + " " + p.title + " " + p.price)));
         InAppPurchasePlugin.onCancelledTransaction += id => Console.WriteLine("Purchase cancelled: " + id);
         InAppPurchasePlugin.onCompletedTransaction += (id, n, receipt) => Console.WriteLine("Purchase completed: " + id);
         Run(1);
         Console.WriteLine("Can make payments: " + InAppPurchasePlugin.canMakePayments());
-        InAppPurchasePlugin.purchaseProduct(IAPSettings.GetIapID()[0]);
+        InAppPurchasePlugin.requestProductData(iapIds);
+        Run(1);
+        InAppPurchasePlugin.purchaseProduct(iapIds[0]);
         Run(1);
 
         LeaFlet.Content.Parse(LitJson.JsonMapper.ToObject(

@@ -108,6 +108,8 @@ public class InAppPurchasePlugin :MonoBehaviour{
 	}
 	static void _requestProductDataIAP(string productIdsSequence)
 	{
+		if (ajo != null)
+			ajo.Call ("RequestProductData", new object[]{productIdsSequence});
 	}
 	
 	public static void requestProductData(string[] productIdentifiers)
@@ -193,6 +195,8 @@ public class InAppPurchasePlugin :MonoBehaviour{
 	
 	static void _restoreCompletedTransactionsIAP ()
 	{
+		if (ajo != null)
+			ajo.Call ("RestoreCompletedTransactions", new object[0]);
 	}
 
 	public static void restoreCompletedTransactions ()

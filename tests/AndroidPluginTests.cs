@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using com.UnityComWirePlugin;
 using com.UnityGoogleIapPlugin;
@@ -7,6 +8,12 @@ using Xunit;
 
 public class AndroidPluginTests
 {
+    static AndroidPluginTests()
+    {
+        Wrapper.listing["gem_100"] = new[] { "NT$30", "100 Gems", "A pouch of gems" };
+        Wrapper.listing["gem_500"] = new[] { "NT$150", "500 Gems", "A chest of gems" };
+    }
+
     [Fact]
     public void IAPSettingsReadTheShippedAsset()
     {
@@ -56,6 +63,31 @@ public class AndroidPluginTests
             InAppPurchasePlugin.onCancelledTransaction -= cancelled;
             InAppPurchasePlugin.onCompletedTransaction -= completed;
             InAppPurchasePlugin.onFailedTransaction -= failed;
+        }
+    }
+
+    [Fact]
+    public void ProductDataAndRestoreOnThePlayerComeBackFromTheStore()
+    {
+        List<string> events = new List<string>();
+        InAppPurchasePlugin.EventType_ProductDataArray received = products =>
+            events.AddRange(products.Select(p => p.identifier + "|" + p.price + "|" + p.title + "|" + p.description));
+        InAppPurchasePlugin.EventTypeNullArgs restored = () => events.Add("restored");
+        InAppPurchasePlugin.onProductsRequestDidReceiveResponse += received;
+        InAppPurchasePlugin.onRestoreCompletedTransactionsFinished += restored;
+        try
+        {
+            InAppPurchasePlugin.requestProductData(new[] { "gem_100", "gem_999" });
+            InAppPurchasePlugin.restoreCompletedTransactions();
+            Assert.False(InAppPurchasePlugin.isInAppPurchaseUpdated);
+            Host.Frame(0.1f);
+            Assert.Equal(new[] { "gem_100|NT$30|100 Gems|A pouch of gems", "restored" }, events);
+            Assert.True(InAppPurchasePlugin.isInAppPurchaseUpdated);
+        }
+        finally
+        {
+            InAppPurchasePlugin.onProductsRequestDidReceiveResponse -= received;
+            InAppPurchasePlugin.onRestoreCompletedTransactionsFinished -= restored;
         }
     }
 
