@@ -30,6 +30,7 @@ public class SDK360 : PlatformSDKProvider {
 	public bool bEnableAntiAddition;
 	
 	public long m_nAntiTimeCount;
+	private float m_fAntiTimeFraction = 0;
 	
 	public string strErrorString = "Error Log : ";
 	
@@ -158,8 +159,11 @@ public class SDK360 : PlatformSDKProvider {
 			return;
 		
 		// Unscaled time keeps counting while the game is paused through timeScale; seconds become
-		// whole milliseconds.
-		m_nAntiTimeCount += Mathf.FloorToInt(Time.unscaledDeltaTime * 1000);
+		// whole milliseconds, and the fraction left over is carried to the next frame.
+		m_fAntiTimeFraction += Time.unscaledDeltaTime * 1000;
+		int nMilliseconds = Mathf.FloorToInt(m_fAntiTimeFraction);
+		m_nAntiTimeCount += nMilliseconds;
+		m_fAntiTimeFraction -= nMilliseconds;
 		
 		// -1 means no alert scheduled; after the reset, if the count is still under 3 h,
 		// m_fAlertTime stays -1 and this repeats every frame.
@@ -561,8 +565,7 @@ public class SDK360 : PlatformSDKProvider {
 		htTest.Add("token", PaymentData.strServerToken);
 		htTest.Add("data", htData);
 		
-		// The check runs only once per coroutine; another is started only through
-		// ResetWaitServerPayment.
+		// The check runs only once per coroutine; an unconfirmed reply starts the next one.
 		ServerCommunicate.CreateCommunicate("Sdk360PaymentCallback", ServerCommunicate.URL.Sdk360Payment, htTest, OnReceivePayment);
 		
 		yield break;
@@ -595,15 +598,15 @@ public class SDK360 : PlatformSDKProvider {
 		
 		oJsonData = oJsonData["data"];
 		
-		// An "iap_id" of "0" means not confirmed; quantity is always passed as 0 and the receipt
-		// is the raw reply.
-		if(onPaySuccess!=null && oJsonData["iap_id"].ToString() != "0")
+		// An "iap_id" of "0" means not confirmed yet, so the server is checked again until the
+		// checks run out; quantity is always passed as 0 and the receipt is the raw reply.
+		if(oJsonData["iap_id"].ToString() == "0")
+		{
+			WaitServerPayment();
+		}
+		else if(onPaySuccess!=null)
 		{
 			onPaySuccess(PaymentData.strProductName,0,strJasonData);
-		}
-		else if(onPayFail!=null)
-		{
-			onPayFail(PaymentData.strProductName,"IAP Error : Wrong Data");
 		}
 		
 		

@@ -87,22 +87,16 @@ public class PlatformSdkTests
     }
 
     [Fact]
-    public void PurchaseFailsOnARefusedOrderOrAnUnconfirmedPayment()
+    public void PurchaseFailsOnARefusedOrder()
     {
         PlatformSDKProvider sdk = LoggedIn();
         sdk.Purchase(new PlatformSDKProvider.PruductInfomation { Name = "No Token" });
         Frames.RunUntil(() => events.Count > 0);
         Assert.Equal("fail No Token ReceivePaymentOrder Failed", events[0]);
-
-        sdk.Purchase(gems);
-        Frames.RunUntil(() => events.Count > 1);
-        sdk.ResendPurchase(gems);
-        Frames.RunUntil(() => events.Count > 2);
-        Assert.Equal("fail 100 Gems IAP Error : Wrong Data", events[2]);
     }
 
     [Fact]
-    public void UsedUpChecksAskTheCallerToRetry()
+    public void UnconfirmedPaymentIsCheckedAgainThenTheCallerIsAskedToRetry()
     {
         PlatformSDKProvider sdk = LoggedIn();
         Alerts alerts = PlatformSDKProvider.goContainObject.AddComponent<Alerts>();
@@ -110,18 +104,14 @@ public class PlatformSdkTests
         {
             sdk.Purchase(gems);
             Frames.RunUntil(() => events.Count > 0);
-            SDK360.Instance.ResetWaitServerPayment();
-            SDK360.Instance.WaitServerPayment();
-            Assert.Empty(alerts.received);
-            SDK360.Instance.WaitServerPayment();
-            Assert.Equal(new[] { "purchase request" }, alerts.received);
-            Frames.RunUntil(() => events.Count == 3);
+            sdk.ResendPurchase(gems);
+            Frames.RunUntil(() => alerts.received.Count > 0);
+            Assert.Equal(new[] { "cancel 100 Gems" }, events);
 
             alerts.gameObject.SendMessage("OnClickRetry", 0);
-            Frames.RunUntil(() => events.Count == 4);
-            Assert.Equal("fail 100 Gems IAP Error : Wrong Data", events[3]);
+            Frames.RunUntil(() => alerts.received.Count > 1);
             alerts.gameObject.SendMessage("OnClickRetry", 1);
-            Assert.Equal("fail 100 Gems IAP Error : Server no Response", events[4]);
+            Assert.Equal(new[] { "cancel 100 Gems", "fail 100 Gems IAP Error : Server no Response" }, events);
         }
         finally
         {
@@ -172,6 +162,9 @@ public class PlatformSdkTests
             timer.SetAntiAddtionEnable(string.Empty);
             Host.Frame(0.5f);
             Assert.Equal(500, timer.m_nAntiTimeCount);
+            for (int i = 0; i < 60; i++)
+                Host.Frame(1f / 60);
+            Assert.InRange(timer.m_nAntiTimeCount, 1499, 1500);
 
             timer.m_nAntiTimeCount = SDK360.nAlertTime1 + 1;
             timer.m_fAlertTime = -1;
