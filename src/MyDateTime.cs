@@ -65,11 +65,18 @@ public class MyDateTime : MonoBehaviour
 
 		IPEndPoint ipEndPoint = new IPEndPoint (addresses[0], 123);
 		Socket socket = new Socket (AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+		socket.ReceiveTimeout = 3000;
 
-		socket.Connect (ipEndPoint);
-		socket.Send (ntpData);
-		socket.Receive (ntpData);
-		socket.Close ();
+		try
+		{
+			socket.Connect (ipEndPoint);
+			socket.Send (ntpData);
+			socket.Receive (ntpData);
+		}
+		finally
+		{
+			socket.Close ();
+		}
 
 		ulong intPart = BitConverter.ToUInt32 (ntpData, 40);
 		ulong fractPart = BitConverter.ToUInt32 (ntpData, 44);

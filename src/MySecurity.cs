@@ -120,7 +120,7 @@ public class MySecurity
 		}
 		byte[] target = null;
 		Decrypt3DES_ECB_Zeros(Convert.FromBase64String(strSource), out target, Encoding.UTF8.GetBytes(key));
-		return Encoding.UTF8.GetString(target);
+		return Encoding.UTF8.GetString(target).TrimEnd('\0');
 	}
 
 	/// <summary>

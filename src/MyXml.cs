@@ -35,7 +35,12 @@ public class MyXml
 				mXml.Load(path);
 				return true;
 			}
-			catch(FileNotFoundException ex)
+			catch(IOException ex)
+			{
+				Debug.Log("*MyXml LoadFromPath exception : " + ex.Message);
+				return false;
+			}
+			catch(XmlException ex)
 			{
 				Debug.Log("*MyXml LoadFromPath exception : " + ex.Message);
 				return false;

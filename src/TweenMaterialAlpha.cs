@@ -56,10 +56,13 @@ public class TweenMaterialAlpha : UITweener
 			mats = renderer.sharedMaterials;
 		}
 		
-		// An unmatched name leaves a null entry in mats, so mats[i] is dereferenced here without a
-		// null check.
+		// An unmatched name leaves a null entry in mats, which is skipped.
 		for (int i=0; i<mats.Length; i++)
 		{
+			if (mats[i] == null)
+			{
+				continue;
+			}
 			if (mats[i].HasProperty("_TintColor"))
 			{
 				listMat.Add(mats[i]);

@@ -26,6 +26,9 @@ public class HelperTests
         Assert.Same(loaded, MyXml.LoadFromString("items-path", File.ReadAllText(path)));
         Assert.Equal("sword", loaded.GetElement("root/item").InnerText);
         Assert.False(loaded.LoadFromPath(path + ".missing"));
+        Assert.False(loaded.LoadFromPath(Path.Combine(path + ".missing", "items.xml")));
+        File.WriteAllText(path, "<root>");
+        Assert.False(loaded.LoadFromPath(path));
 
         loaded.Release();
         Assert.NotSame(loaded, MyXml.LoadFromString("items-path", "<root/>"));
@@ -38,7 +41,7 @@ public class HelperTests
         string secret = MySecurity.Encrypt3DES_ECB_PKCS7("金幣 100", key);
         Assert.NotEqual("金幣 100", secret);
         Assert.Equal("金幣 100", MySecurity.Decrypt3DES_ECB_PKCS7(secret, key));
-        Assert.Equal("abc", MySecurity.Decrypt3DES_ECB_Zeros(MySecurity.Encrypt3DES_ECB_Zeros("abc", key), key).TrimEnd('\0'));
+        Assert.Equal("abc", MySecurity.Decrypt3DES_ECB_Zeros(MySecurity.Encrypt3DES_ECB_Zeros("abc", key), key));
 
         byte[] source = Encoding.UTF8.GetBytes("twelve bytes");
         Assert.True(MySecurity.Encrypt3DES_ECB_PKCS7(source, out byte[] sealedBytes, Encoding.ASCII.GetBytes(key)));

@@ -71,7 +71,7 @@ public class WidgetTests
         go.SetActive(false);
         go.AddComponent<Renderer>().sharedMaterials = new[] { glow, body, other };
         TweenMaterialAlpha tween = go.AddComponent<TweenMaterialAlpha>();
-        tween.matNames = new[] { "glow", "BODY" };
+        tween.matNames = new[] { "glow", "missing", "BODY" };
         tween.from = 1;
         tween.to = 0;
         tween.isStartPlay = true;
