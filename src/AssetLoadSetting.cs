@@ -91,15 +91,14 @@ public class AssetLoadSetting : ScriptableObject
     {
         get
         {
-            string PathNews = string.Empty;
             // Creates the folder on first access, so every read of BytesPath may touch the file
             // system.
-            PathNews = Application.persistentDataPath + "/" + Instance.folderName;
-            if (!System.IO.Directory.Exists(PathNews))
+            string path = Application.persistentDataPath + "/" + Instance.folderName;
+            if (!System.IO.Directory.Exists(path))
             {
-                System.IO.Directory.CreateDirectory(PathNews);
+                System.IO.Directory.CreateDirectory(path);
             }
-            return PathNews;
+            return path;
         }
     }
 

@@ -9,15 +9,13 @@ public class ColdTool
     {
         get
         {
-            string uniqueID = string.Empty;
             AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver");
             AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure");
             // Reads the ANDROID_ID value from Settings.Secure using the current activity's content
             // resolver.
-            uniqueID = secure.CallStatic<string>("getString", contentResolver, "android_id");
-            return uniqueID;
+            return secure.CallStatic<string>("getString", contentResolver, "android_id");
         }
     }
 

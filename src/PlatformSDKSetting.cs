@@ -200,7 +200,7 @@ public class PlatformSDKData{
     /// Gets the SDK data path, Storage中，特定參數檔案的路徑
     /// </summary>
     /// <returns>The playform data path.</returns>
-    /// <param name="nPlatform">Platform data index.</param>
+    /// <param name="nDataIndex">Platform data index.</param>
     public string GetDataSoragePath( int nDataIndex)
     {
         // An out-of-range index returns the SDK root folder rather than throwing.
@@ -215,7 +215,7 @@ public class PlatformSDKData{
     /// Gets the SDK data directory.Storage中，特定參數的所在資料夾路徑
     /// </summary>
     /// <returns>The SD k data directory.</returns>
-    /// <param name="nPlatform">Platform data index.</param>
+    /// <param name="nDataIndex">Platform data index.</param>
     public string GetDataSorageDirectory( int nDataIndex)
     {
         if (nDataIndex >= 0 && nDataIndex < SdkDataList.Count)

@@ -32,7 +32,7 @@ namespace LeaFlet
 			// The array is cloned, so later changes to the caller's array do not alter this
 			// condition; a null array throws here.
 			mValues		= (int [])values.Clone();
-			CheckVaild ();
+			CheckValid ();
 		}
 
 		//==========================================
@@ -71,7 +71,7 @@ namespace LeaFlet
 		}
 
 		//=============================
-		private void CheckVaild ()
+		private void CheckValid ()
 		//=============================
 		{
 			// Each key accepts one family of symbols: amounts and levels take comparison symbols,
@@ -99,7 +99,7 @@ namespace LeaFlet
 			}
 			if ( !isValid )
 			{
-				UnityEngine.Debug.LogWarning ( string.Format ( "*LeaFlet CheckVaild warning : Symbol [{0}] can't match Key [{1}]", mSymbol, mKey ) );
+				UnityEngine.Debug.LogWarning ( string.Format ( "*LeaFlet CheckValid warning : Symbol [{0}] can't match Key [{1}]", mSymbol, mKey ) );
 			}
 		}
 
@@ -180,7 +180,7 @@ namespace LeaFlet
                 
                 // Passes when the input is at least the stored value: stored 100 passes input 120
                 // and input 100, but fails input 80.
-                if ((inputValues[0] >= srcValues[0]))
+                if (inputValues[0] >= srcValues[0])
                 {
                         bResult		= true;
                 }
