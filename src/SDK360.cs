@@ -137,9 +137,9 @@ public class SDK360 : PlatformSDKProvider {
 			// together here and in SaveAntiTime.
 			nSaveCount = System.Convert.ToInt64(strAntiCount);
 			
-			// 5 h in ticks: 5*60*60*1000 ms * 10000 ticks/ms = 180000000000. Play time carries
-			// over only if the last save is newer than that.
-			if(nTick-nLastTick < 5*60*60*1000 * 10000L)
+			// nRestartTime (5 h) in ticks. Play time carries over only if the last save is newer
+			// than that.
+			if(nTick-nLastTick < nRestartTime * System.TimeSpan.TicksPerMillisecond)
 			{
 				m_nAntiTimeCount = nSaveCount;	
 			}
@@ -351,7 +351,7 @@ public class SDK360 : PlatformSDKProvider {
 		// with null.
 		if(bLogin && m_oSdk360 != null)
 		{
-			m_oSdk360.Call("SetID", (m_strUserID));
+			m_oSdk360.Call("SetID", m_strUserID);
 		}
 	}
 	
